@@ -1,9 +1,9 @@
 using System.Data.Common;
 using Evlatia.DataLibrary.Configuration;
 using Evlatia.Entities;
-using Zeion.Data;
-using Zeion.Data.Commands;
-using Zeion.Data.Wrappers;
+using Telnotra.Data;
+using Telnotra.Data.Commands;
+using Telnotra.Data.Wrappers;
 
 namespace Evlatia.DataLibrary.Data
 {

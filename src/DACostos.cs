@@ -2,7 +2,7 @@ using System;
 using System.Data.Common;
 using Evlatia.DataLibrary.Configuration;
 using Evlatia.Entities;
-using Zeion.Data.Commands;
+using Telnotra.Data.Commands;
 
 namespace Evlatia.DataLibrary.Data
 {

@@ -1,0 +1,40 @@
+-- Marcas: tabla y procedimientos.
+CREATE TABLE Marcas (
+    Id INT UNSIGNED NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Nombre VARCHAR(100) NOT NULL,
+    CveStatus CHAR(1) NOT NULL DEFAULT 'A',
+    ModificadoPor INT UNSIGNED NOT NULL DEFAULT 0
+);
+
+DELIMITER //
+
+CREATE PROCEDURE `Marcas.ObtenerPorId`(IN P_Id INT UNSIGNED)
+    SELECT * FROM Marcas WHERE Id = P_Id//
+
+-- P_CveStatus '*' acepta cualquier status; P_Pagina cuenta desde 1 y P_Registros 0 da todos.
+CREATE PROCEDURE `Marcas.Obtener`(IN P_CveStatus CHAR(1), IN P_Pagina INT UNSIGNED, IN P_Registros INT UNSIGNED)
+BEGIN
+    DECLARE v_desde BIGINT UNSIGNED DEFAULT (GREATEST(P_Pagina, 1) - 1) * P_Registros;
+    DECLARE v_filas BIGINT UNSIGNED DEFAULT IF(P_Registros = 0, ~0, P_Registros);
+    SELECT * FROM Marcas WHERE P_CveStatus IN ('*', CveStatus) ORDER BY Id LIMIT v_desde, v_filas;
+END//
+
+-- P_Id 0 inserta; otro actualiza. Regresa el registro guardado.
+CREATE PROCEDURE `Marcas.Guardar`(IN P_Id INT UNSIGNED, IN P_Nombre VARCHAR(100), IN P_CveStatus CHAR(1), IN P_Usuario INT UNSIGNED)
+BEGIN
+    IF P_Id = 0 THEN
+        INSERT INTO Marcas (Nombre, CveStatus, ModificadoPor) VALUES (P_Nombre, P_CveStatus, P_Usuario);
+        SET P_Id = LAST_INSERT_ID();
+    ELSE
+        UPDATE Marcas SET Nombre = P_Nombre, CveStatus = P_CveStatus, ModificadoPor = P_Usuario WHERE Id = P_Id;
+    END IF;
+    SELECT * FROM Marcas WHERE Id = P_Id;
+END//
+
+CREATE PROCEDURE `Marcas.Cancelar`(IN P_Id INT UNSIGNED, IN P_Usuario INT UNSIGNED)
+BEGIN
+    UPDATE Marcas SET CveStatus = 'C', ModificadoPor = P_Usuario WHERE Id = P_Id;
+    SELECT * FROM Marcas WHERE Id = P_Id;
+END//
+
+DELIMITER ;

@@ -1,0 +1,46 @@
+using System;
+using System.Security.Principal;
+using Evlatia.DataLibrary.Configuration;
+using MySqlConnector;
+using Xunit;
+
+// Las pruebas comparten una base de datos, así que corren una tras otra.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Evlatia.DataLibrary.Tests
+{
+    /// <summary>
+    /// Conexión y empleado de la sesión para las pruebas, como los asigna el programa que usa la
+    /// biblioteca; la base de datos la arranca db/iniciar.sh.
+    /// </summary>
+    public abstract class PruebaBase
+    {
+        protected const uint Empleado = 7;
+
+        static PruebaBase()
+        {
+            Globales.ConnectionString = Environment.GetEnvironmentVariable("EVLATIA_CONEXION")
+                ?? "Server=127.0.0.1;Port=3307;Database=evlatia;User ID=evlatia;Password=evlatia";
+            AppDomain.CurrentDomain.SetThreadPrincipal(new GenericPrincipal(new GenericIdentity(Empleado.ToString()), null));
+        }
+
+        /// <summary>
+        /// Nombre que no se repite entre pruebas.
+        /// </summary>
+        protected static string Unico(string prefijo) => prefijo + "-" + Guid.NewGuid().ToString("N")[..8];
+
+        /// <summary>
+        /// Ejecuta SQL de datos que ninguna llamada de la biblioteca escribe; los valores van como
+        /// parámetros @p0, @p1...
+        /// </summary>
+        protected static object Ejecutar(string sql, params object[] valores)
+        {
+            using MySqlConnection conexion = new(Globales.ConnectionString);
+            conexion.Open();
+            using MySqlCommand comando = new(sql, conexion);
+            for (int i = 0; i < valores.Length; i++)
+                comando.Parameters.AddWithValue("@p" + i, valores[i]);
+            return comando.ExecuteScalar();
+        }
+    }
+}
