@@ -24,12 +24,12 @@ namespace Evlatia.DataLibrary.Data
         }
 
         /// <summary>
-        /// This overload runs ArticulosPrecio.Obtener, not ArticulosCosto.Obtener, and writes the
-        /// result into costo.Importe.
+        /// This overload runs ArticulosCosto.Obtener, as its twin does, and writes the result into
+        /// costo.Importe.
         /// </summary>
         public static void ObtenerCosto(Costo costo, DbConnection conexion = null)
         {
-            Command comando = CommandsHelper.GetCommand("ArticulosPrecio.Obtener");
+            Command comando = CommandsHelper.GetCommand("ArticulosCosto.Obtener");
             comando["P_IdArticulo"] = costo.IdArticulo;
             comando["O_Costo"] = Decimal.Zero;
             object value = comando.GetValue(Globales.ConnectionString, "O_Costo",conexion);

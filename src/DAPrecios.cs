@@ -133,7 +133,7 @@ namespace Evlatia.DataLibrary.Data
         /// <param name="conexion">Conexion a la base de datos</param>
         /// <param name="transaccion">Transacción a la base de datos</param>
         /// <returns>Registro creado o modificado</returns>
-        public static Linea Guardar(uint id,
+        public static Precio Guardar(uint id,
                                      string nombre,
                                      TipoPrecio tipo,
                                      Status status,
@@ -152,7 +152,7 @@ namespace Evlatia.DataLibrary.Data
             comando["P_Usuario"] = usuario;
 
             // creacion de objeto reader para recibir retorno
-            Linea registro = null;
+            Precio registro = null;
 
             // The wrapper receives the shared connection string together with the optional
             // connection and transaction. The reader is disposed before Commit, because a
@@ -166,7 +166,7 @@ namespace Evlatia.DataLibrary.Data
                 {
                     // Agrega el registro si se encontró.
                     if (reader.Read())
-                        registro = new Linea(reader);
+                        registro = new Precio(reader);
                 }
 
                 // Realiza el commit de la transacción
@@ -432,7 +432,7 @@ namespace Evlatia.DataLibrary.Data
             Articulos registro = new Articulos();
 
             // Configura el comando
-            Command comando = CommandsHelper.GetCommand("Articulos.Obtener");
+            Command comando = CommandsHelper.GetCommand("ArticulosPrecio.ObtenerConsulta");
 
             // Asigna los parámetros de entrada
             comando["P_IdArticulo"] = request.Id;

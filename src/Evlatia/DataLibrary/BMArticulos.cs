@@ -862,7 +862,7 @@ namespace Evlatia.DataLibrary
         /// <param name="tipo">Tipo de precio</param>
         /// <param name="status">Status del precio</param>
         /// <returns>Objeto del precio</returns>
-        public static Linea GuardarPrecio(uint id, string nombre, TipoPrecio tipo, Status status)
+        public static Precio GuardarPrecio(uint id, string nombre, TipoPrecio tipo, Status status)
         {
             // The session employee is passed as the author of the save.
             return DAPrecios.Guardar(id, nombre, tipo, status, BMPersonal.ObtenerIdEmpleadoEnSesion());
