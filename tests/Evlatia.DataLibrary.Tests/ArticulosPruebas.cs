@@ -67,7 +67,7 @@ namespace Evlatia.DataLibrary.Tests
             Articulo articulo = NuevoArticulo();
             Articulo otro = BMArticulos.GuardarArticulo(0, articulo.IdMarca, articulo.IdExtension, articulo.IdCaracteristica, articulo.Modelo + "-B", articulo.ModeloProveedor, "GEN" + articulo.Modelo, "M", false, false, Status.Activo);
             uint idSucursal = NuevaSucursal();
-            Ejecutar("INSERT INTO ArticulosProveedor (IdArticulo, IdProveedor) VALUES (@p0, 5)", otro.Id);
+            Ejecutar("INSERT INTO ArticulosProveedor (IdArticulo, IdProveedor) VALUES (@p0, @p1)", otro.Id, 5);
             BMArticulos.AsociarArticuloConSucursal(articulo.Id, idSucursal);
 
             Assert.Equal(new[] { articulo.Id, otro.Id }, BMArticulos.Buscar(articulo.Modelo).Select(a => a.Id));

@@ -95,8 +95,9 @@ namespace Evlatia.DataLibrary.Tests
             DarPrecio(5, articulo.Id, enPolitica, 30m);
             DarPrecio(5, articulo.Id, fuera, 40m);
             DarPrecio(6, articulo.Id, enPolitica, 50m);
+            // La política lleva el id de la única lista que abarca.
             Ejecutar("INSERT INTO PoliticasPrecio (IdPolitica, IdPrecio) VALUES (@p0, @p0)", enPolitica);
-            uint idDescuento = Convert.ToUInt32(Ejecutar("INSERT INTO Descuentos (Nombre) VALUES ('Paquete'); SELECT LAST_INSERT_ID()"));
+            uint idDescuento = Convert.ToUInt32(Ejecutar("INSERT INTO Descuentos (Nombre) VALUES (@p0); SELECT LAST_INSERT_ID()", "Paquete"));
             Ejecutar("INSERT INTO DescuentosArticulo (IdDescuento, IdArticulo) VALUES (@p0, @p1)", idDescuento, articulo.Id);
 
             Articulo conPrecios = BMArticulos.ObtenerArticuloConPrecios(articulo.Id, idSucursal, enPolitica);
@@ -178,7 +179,7 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(0m, BMArticulos.ObtenerCosto(idArticulo));
             Assert.Equal(0m, BMArticulos.ObtenerCosto(new Costo { IdArticulo = idArticulo, Importe = 1m }).Importe);
 
-            Ejecutar("INSERT INTO ArticulosCosto (IdArticulo, Costo) VALUES (@p0, 12.5)", idArticulo);
+            Ejecutar("INSERT INTO ArticulosCosto (IdArticulo, Costo) VALUES (@p0, @p1)", idArticulo, 12.5m);
 
             Assert.Equal(12.5m, BMArticulos.ObtenerCosto(idArticulo));
             Assert.Equal(12.5m, BMArticulos.ObtenerCosto(new Costo { IdArticulo = idArticulo }).Importe);
