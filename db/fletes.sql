@@ -68,7 +68,13 @@ BEGIN
     END IF;
 END//
 
+-- Falla si ningún flete tiene ese id, para que TryCommit responda false.
 CREATE PROCEDURE `Fletes.Cancelar`(IN P_Id INT UNSIGNED, IN P_Usuario INT UNSIGNED)
-    UPDATE Fletes SET CveStatus = 'C', ModificadoPor = P_Usuario WHERE Id = P_Id//
+BEGIN
+    IF NOT EXISTS (SELECT 1 FROM Fletes WHERE Id = P_Id) THEN
+        SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'No existe el flete';
+    END IF;
+    UPDATE Fletes SET CveStatus = 'C', ModificadoPor = P_Usuario WHERE Id = P_Id;
+END//
 
 DELIMITER ;

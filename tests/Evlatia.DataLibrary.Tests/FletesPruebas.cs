@@ -85,7 +85,7 @@ namespace Evlatia.DataLibrary.Tests
             uint origen = NuevaCiudad(NuevoId(), pais), destino = NuevaCiudad(NuevoId(), pais);
             uint[] ids = { NuevoFlete(origen, destino).Id, NuevoFlete(origen, destino).Id };
 
-            Fletes cancelados = BMArticulos.CancelarFletes(ids);
+            Fletes cancelados = BMArticulos.CancelarFletes(new[] { ids[0], uint.MaxValue, ids[1] });
 
             Assert.Equal(ids, cancelados.Select(f => f.Id));
             Assert.All(cancelados, f => Assert.Equal(Status.Cancelado, f.Status));
