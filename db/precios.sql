@@ -183,15 +183,11 @@ BEGIN
     SELECT * FROM ArticulosCambioPrecio WHERE Id = P_Id AND CveStatus = 'A';
 END//
 
--- Cancela un cambio pendiente, por su id o, con P_Id nulo, por región, artículo, lista y fecha.
--- Regresa el cambio si está cancelado.
-CREATE PROCEDURE `ArticulosCambioPrecio.CancelarPorId`(IN P_Id INT UNSIGNED, IN P_IdRegion INT UNSIGNED, IN P_IdArticulo INT UNSIGNED,
-    IN P_IdPrecio INT UNSIGNED, IN P_Fecha DATE, IN P_Usuario INT UNSIGNED)
+-- Cancela un cambio pendiente por su id. Regresa el cambio si está cancelado.
+CREATE PROCEDURE `ArticulosCambioPrecio.CancelarPorId`(IN P_Id INT UNSIGNED, IN P_Usuario INT UNSIGNED)
 BEGIN
-    DECLARE v_id INT UNSIGNED DEFAULT IFNULL(P_Id, (SELECT MIN(Id) FROM ArticulosCambioPrecio
-        WHERE IdRegion = P_IdRegion AND IdArticulo = P_IdArticulo AND IdPrecio = P_IdPrecio AND Fecha = P_Fecha AND CveStatus = 'P'));
-    UPDATE ArticulosCambioPrecio SET CveStatus = 'C', AplicadoPor = P_Usuario WHERE Id = v_id AND CveStatus = 'P';
-    SELECT * FROM ArticulosCambioPrecio WHERE Id = v_id AND CveStatus = 'C';
+    UPDATE ArticulosCambioPrecio SET CveStatus = 'C', AplicadoPor = P_Usuario WHERE Id = P_Id AND CveStatus = 'P';
+    SELECT * FROM ArticulosCambioPrecio WHERE Id = P_Id AND CveStatus = 'C';
 END//
 
 -- Sin costo, O_Costo regresa nulo.

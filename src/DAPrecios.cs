@@ -823,6 +823,7 @@ namespace Evlatia.DataLibrary.Data
             Command comando = CommandsHelper.GetCommand("ArticulosCambioPrecio.CancelarPorId");
 
             // Asigna los parámetros de entrada
+            comando["P_Id"] = precio.Id;
             comando["P_IdRegion"] = precio.IdRegion;
             comando["P_IdArticulo"] = precio.IdArticulo;
             comando["P_IdPrecio"] = precio.IdPrecio;

@@ -128,10 +128,10 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(Empleado, BMArticulos.AplicarCambioPrecio(guardado).AplicadoPor);
             Assert.Equal(new[] { guardado.Id }, BMArticulos.ObtenerCambiosPrecioPorArticulo(idArticulo, 7).Select(c => c.Id));
 
+            uint[] ids = { BMArticulos.GuardarCambioPrecio(7, idArticulo, TipoPrecio.Publico, 2m, Fecha).Id, BMArticulos.GuardarCambioPrecio(7, idArticulo, TipoPrecio.Publico, 3m, Fecha).Id };
             CambioPrecio porRegistro = new() { IdRegion = 7, IdArticulo = idArticulo, IdPrecio = guardado.IdPrecio, Importe = 1m, Fecha = Fecha };
             Assert.True(BMArticulos.GuardarCambioPrecio(porRegistro));
             Assert.Equal(porRegistro.Id, BMArticulos.CancelarCambioPrecio(porRegistro).Id);
-            uint[] ids = { BMArticulos.GuardarCambioPrecio(7, idArticulo, TipoPrecio.Publico, 2m, Fecha).Id, BMArticulos.GuardarCambioPrecio(7, idArticulo, TipoPrecio.Publico, 3m, Fecha).Id };
             Assert.Equal(ids, BMArticulos.CancelarCambiosPrecio(ids.Append(uint.MaxValue).ToArray()).Select(c => c.Id));
             Assert.Empty(BMArticulos.ObtenerCambiosPrecioPorArticulo(idArticulo, 7, StatusCambioPrecio.Pendiente));
         }
