@@ -30,11 +30,12 @@ namespace Evlatia.DataLibrary.Data
             {
                 using DbDataReader reader = SqlHelper.ExecuteReader(connection, command);
 
-                // The extension row is read fully before the related characteristics are loaded
-                // below.
+                // The extension row is read fully, and the reader closed, before the related
+                // characteristics are loaded below.
                 if (reader.Read())
                 {
                     Extension registro = new(reader);
+                    reader.Close();
 
                     // The main characteristic and the characteristic list are loaded through the
                     // caller's connection argument, not the open wrapper, so with no connection

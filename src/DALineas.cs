@@ -31,9 +31,13 @@ namespace Evlatia.DataLibrary.Data
                 using DbDataReader reader = SqlHelper.ExecuteReader(connection, command);
 
                 // Characteristics are attached only on a hit, with Indiferente status and paging
-                // 0, 0 so every linked characteristic is included; this second query runs while
-                // this reader is still open.
-                return reader.Read() ? new Linea(reader) { Caracteristicas = DACaracteristicas.ObtenerPorLinea(id, Status.Indiferente, 0, 0, conexion) } : null;
+                // 0, 0 so every linked characteristic is included; the reader is closed first, so
+                // this second query can also run on the caller's connection.
+                Linea? registro = reader.Read() ? new Linea(reader) : null;
+                reader.Close();
+                if (registro != null)
+                    registro.Caracteristicas = DACaracteristicas.ObtenerPorLinea(id, Status.Indiferente, 0, 0, conexion);
+                return registro;
             }
         }
 

@@ -1,6 +1,8 @@
 using System.Linq;
+using Evlatia.DataLibrary.Configuration;
 using Evlatia.DataLibrary.Data;
 using Evlatia.Entities;
+using MySqlConnector;
 using Xunit;
 
 namespace Evlatia.DataLibrary.Tests
@@ -89,6 +91,12 @@ namespace Evlatia.DataLibrary.Tests
             Assert.False(BMArticulos.AgregarCaracteristicaPorLinea(idLinea, activa));
             Assert.Equal(new[] { activa, cancelada }, BMArticulos.ObtenerLinea(idLinea).Caracteristicas.Select(c => c.Id));
             Assert.Equal(new[] { activa, cancelada }, BMArticulos.ObtenerExtension(idExtension).Caracteristicas.Select(c => c.Id));
+            using (MySqlConnection conexion = new(Globales.ConnectionString))
+            {
+                conexion.Open();
+                Assert.Equal(new[] { activa, cancelada }, DALineas.ObtenerPorId(idLinea, conexion).Caracteristicas.Select(c => c.Id));
+                Assert.Equal(new[] { activa, cancelada }, DAExtensiones.ObtenerPorId(idExtension, conexion).Caracteristicas.Select(c => c.Id));
+            }
             Assert.Equal(new[] { activa }, BMArticulos.ObtenerCaracteristicasPorLinea(idLinea).Select(c => c.Id));
 
             Assert.True(BMArticulos.RemoverCaracteristicaPorLinea(idLinea, activa));
