@@ -130,13 +130,13 @@ namespace Evlatia.DataLibrary.Data
             command["P_CveStatus"] = StatusHelper.ToString(status);
             command["P_Usuario"] = usuario;
 
-            Extension? extensiones = null;
+            Extension? registro = null;
 
             using (TransactionWrapper transaccionwrapper = new(Globales.ConnectionString, conexion, transaccion))
             {
                 using (IDataReader reader = SqlHelper.ExecuteReader(transaccionwrapper, command))
                 {
-                    if (reader.Read()) extensiones = new Extension(reader);
+                    if (reader.Read()) registro = new Extension(reader);
                 }
 
                 // Commit comes after the reader is disposed, so the command has finished before
@@ -144,7 +144,7 @@ namespace Evlatia.DataLibrary.Data
                 transaccionwrapper.Commit();
             }
 
-            return extensiones;
+            return registro;
         }
 
         /// <summary>
@@ -197,19 +197,19 @@ namespace Evlatia.DataLibrary.Data
             command["P_Id"] = id;
             command["P_Usuario"] = idUsuario;
 
-            Extension? extensiones = null;
+            Extension? registro = null;
 
             using (TransactionWrapper transaccionwrapper = new(Globales.ConnectionString, conexion, transaccion))
             {
                 using (IDataReader reader = SqlHelper.ExecuteReader(transaccionwrapper, command))
                 {
-                    if (reader.Read()) extensiones = new Extension(reader);
+                    if (reader.Read()) registro = new Extension(reader);
                 }
 
                 transaccionwrapper.Commit();
             }
 
-            return extensiones;
+            return registro;
         }
     }
 }

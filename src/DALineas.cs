@@ -114,19 +114,19 @@ namespace Evlatia.DataLibrary.Data
             command["P_CveStatus"] = StatusHelper.ToString(status);
             command["P_Usuario"] = usuario;
 
-            Linea? tipos = null;
+            Linea? registro = null;
 
             using (TransactionWrapper transaccionwrapper = new(Globales.ConnectionString, conexion, transaccion))
             {
                 using (IDataReader reader = SqlHelper.ExecuteReader(transaccionwrapper, command))
                 {
-                    if (reader.Read()) tipos = new Linea(reader);
+                    if (reader.Read()) registro = new Linea(reader);
                 }
 
                 transaccionwrapper.Commit();
             }
 
-            return tipos;
+            return registro;
         }
 
         /// <summary>
@@ -179,19 +179,19 @@ namespace Evlatia.DataLibrary.Data
             command["P_Id"] = id;
             command["P_Usuario"] = idUsuario;
 
-            Linea? Linea = null;
+            Linea? registro = null;
 
             using (TransactionWrapper transaccionwrapper = new(Globales.ConnectionString, conexion, transaccion))
             {
                 using (IDataReader reader = SqlHelper.ExecuteReader(transaccionwrapper, command))
                 {
-                    if (reader.Read()) Linea = new Linea(reader);
+                    if (reader.Read()) registro = new Linea(reader);
                 }
 
                 transaccionwrapper.Commit();
             }
 
-            return Linea;
+            return registro;
         }
     }
 }
