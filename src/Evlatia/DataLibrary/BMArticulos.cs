@@ -1095,16 +1095,14 @@ namespace Evlatia.DataLibrary
         {
             bool proceso = true;
             uint idempleado = BMPersonal.ObtenerIdEmpleadoEnSesion();
-            CambioPrecio registro;
 
             using (var tw = new TransactionWrapper(Globales.ConnectionString))
             {
                 // A null collection is not checked here, unlike the id-array batch methods, and
                 // the foreach would throw on it. An empty collection commits an empty transaction
                 // and returns true.
-                foreach (var item in registros)
+                foreach (var registro in registros)
                 {
-                    registro = item;
                     // Each entry in the caller's collection is stamped with the session employee
                     // before saving, so the caller sees CreadoPor changed on its own objects.
                     registro.CreadoPor = idempleado;
