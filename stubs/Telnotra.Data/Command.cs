@@ -1,6 +1,5 @@
-// Stand-in for the outside data-access framework Telnotra.Data (also imported as Zeion.Data), which no
-// registry serves: only the members that the data library calls, handing the real work to
-// MySqlConnector against MariaDB.
+// Stand-in for the outside data-access framework Telnotra.Data, which no registry serves: only the
+// members that the data library calls, handing the real work to MySqlConnector against MariaDB.
 using System;
 using System.Collections.Generic;
 using System.Data;
